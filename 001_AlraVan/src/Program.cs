@@ -41,7 +41,7 @@ namespace AlraVan
             {
                 // The engine's ExceptionOperations formats the error as a Python traceback instead
                 // of a .NET stack trace.
-                var eo = (engine.GetService<Microsoft.Scripting.Hosting.ExceptionOperations>());
+                var eo = engine.GetService<Microsoft.Scripting.Hosting.ExceptionOperations>();
                 Console.Write(eo.FormatException(e));
             }
         }
