@@ -20,8 +20,8 @@ namespace AlraVan
             var scope = engine.CreateScope();
 
             // 加载同目录下的Lib目录
-            var assembly = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            var path = Directory.GetParent(assembly).FullName;
+            var assemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
+            var path = Directory.GetParent(assemblyPath).FullName;
 
             var paths = new List<string>();
             paths.Add(path);
